@@ -88,7 +88,8 @@ public static class Program {
 		Parts (panel, false, null, "arrow_on", "steer_off", "left", "right");
 	}
 
-	// A car prefab, its controller and ScoreDrift disabled until PlayManager spawns a copy.
+	// A car prefab under the inactive holder, so that only its copies run; controller and ScoreDrift stay
+	// disabled until PlayManager spawns a copy.
 	static GameObject Car (string name, GameObject prefabs) {
 		var car = Make (name, prefabs);
 		car.tag = "Player";
