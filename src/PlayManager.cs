@@ -181,8 +181,9 @@ public class PlayManager : MonoBehaviour {
 		Time.timeScale = 1;
 		switch (mode)
 		{
-		// Mode 1 pays half, mode 6 pays nothing, and all others pay score / 5 (12345 gives 2469).
-		// The money is added to the saved "TotalMoney".
+		// Mode 1 pays half, mode 6 pays nothing, and all others pay score / 5 (12345 gives 2469)
+		// plus the gate bonus that WinReward read in mode 5. The money is added to the saved
+		// "TotalMoney".
 		case 1:
 			money = dr.score_total/5/2;
 			PlayerPrefs.SetInt("TotalMoney",PlayerPrefs.GetInt("TotalMoney",0) + money);
@@ -190,7 +191,7 @@ public class PlayManager : MonoBehaviour {
 		case 6:
 			break;
 		default:
-			money = dr.score_total/5;
+			money = dr.score_total/5 + enter_money;
 			PlayerPrefs.SetInt("TotalMoney",PlayerPrefs.GetInt("TotalMoney",0) + money);
 			break;
 		}
@@ -207,7 +208,7 @@ public class PlayManager : MonoBehaviour {
 		case 6:
 			break;
 		default:
-			money = dr.score_total/5;
+			money = dr.score_total/5 + enter_money;
 			PlayerPrefs.SetInt("TotalMoney",PlayerPrefs.GetInt("TotalMoney",0) + money);
 			break;
 		}
@@ -230,7 +231,7 @@ public class PlayManager : MonoBehaviour {
 		rest_win.SetActive (true);
 		accept_win.SetActive (true);
 		Base_text_score_reward.text = "Points   " + Mathf.Round (dr.score_total);
-		money = dr.score_total / 5;
+		money = mode == 1 ? dr.score_total / 5 / 2 : mode == 6 ? 0 : dr.score_total / 5;
 		get_money_text_reward.text = "Earned   " + Mathf.Round (money) + " $";
 		switch (mode)
 		{

@@ -14,14 +14,17 @@ public class SettingsControls : MonoBehaviour {
 	}
 
 	void Update () {
-		// This only switches the saved option's "on" object active; the toggle handlers turn the
-		// others off.
+		// This switches the saved option's "on" object active and its "off" object inactive; the
+		// toggle handlers turn the others off.
 		if (PlayerPrefs.GetString ("Control") == "button") {
 			button_on.SetActive (true);
+			button_off.SetActive (false);
 		} else if (PlayerPrefs.GetString ("Control") == "steering") {
 			steering_on.SetActive (true);
+			steering_off.SetActive (false);
 		} else if (PlayerPrefs.GetString ("Control") == "accelerometer") {
 			accelerometer_on.SetActive (true);
+			accelerometer_off.SetActive (false);
 		}
 	}
 

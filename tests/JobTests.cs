@@ -81,7 +81,7 @@ public class JobTests : Game {
 		Assert.Contains (" canControl True engineRunning True speed 10 ", shown);
 		shown = Play ("enter cp3", "frames", "enter finish", "frames 60");
 		Assert.StartsWith ("\nscene 1 timeScale 0.01\n", shown);
-		Assert.Contains ("\ntitle_text: You Win!\nBase_text_score_reward: Points   360\nget_money_text_reward: Earned   72 $\n", shown);
+		Assert.Contains ("\ntitle_text: You Win!\nBase_text_score_reward: Points   360\nget_money_text_reward: Earned   36 $\n", shown);
 		Assert.Contains (" canControl False engineRunning False speed 0 ", shown);
 	}
 
@@ -99,6 +99,8 @@ public class JobTests : Game {
 		shown = Play (Lap.Append ("enter finish").Append ("frames 60").ToArray ());
 		Assert.Contains ("Enter_Money 300 ", shown);
 		Assert.Contains ("\nenter_text: Total Enter 5= 300\n", shown);
+		Play ("click AcceptRace");
+		Assert.Equal (300, PlayerPrefs.GetInt ("TotalMoney", 0));
 	}
 
 	[Fact]
