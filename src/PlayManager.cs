@@ -68,7 +68,7 @@ public class PlayManager : MonoBehaviour {
 
 		// The car comes from the static MenuScript.CarIndex, not car_id. trans is a yaw in degrees
 		// (90 faces the car along +X). id_location must index spawnLocations.
-		playerObj = Instantiate (player_cars[MenuScript.CarIndex], spawnLocations[id_location].transform.position, Quaternion.Euler(0,trans,0)) as GameObject;
+		playerObj = Instantiate (player_cars[MenuScript.CarIndex], spawnLocations[id_location].transform.position, Quaternion.Euler(0,trans,0));
 		playerObj.GetComponent<RCC_CarControllerV3>().enabled=true;
 		playerObj.GetComponent<ScoreDrift>().enabled=true;
 		// The spawned car's ScoreDrift writes to these scene texts. They are set here, before its
@@ -76,7 +76,7 @@ public class PlayManager : MonoBehaviour {
 		playerObj.GetComponent<ScoreDrift>().scoreText_drifting=drift_tex;
 		playerObj.GetComponent<ScoreDrift>().Mult=Mult;
 		playerObj.GetComponent<ScoreDrift>().total_text_score=total_text_score;
-		target = (GameObject)playerObj;
+		target = playerObj;
 		carCamera.playerCar = target.transform;
 		dr = playerObj.GetComponent<ScoreDrift> ();
 

@@ -14,9 +14,9 @@ namespace UnityEngine {
 
 		// Copies a GameObject with its components and child objects; the copy's references to the original's
 		// own parts point at the copy's, and its Awake runs at once.
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object {
 			var map = new Dictionary<Object, Object> ();
-			var copy = ((GameObject)original).Copy (map);
+			var copy = (original as GameObject).Copy (map);
 			foreach (var part in map.Values.OfType<Component> ())
 				foreach (var field in part.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 					if (field.GetValue (part) is Object old && map.TryGetValue (old, out var mine))
@@ -26,7 +26,7 @@ namespace UnityEngine {
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			Engine.Wake ();
-			return copy;
+			return copy as T;
 		}
 	}
 
