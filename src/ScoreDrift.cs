@@ -18,7 +18,7 @@ public class ScoreDrift : MonoBehaviour {
 	public int mode;
 	public float drift_factor = 1.5f;
 	public int pause;
-	RCC_CarControllerV3.WheelType RCCCar;
+	RCC_CarControllerV3.WheelType wheelType;
 	public bool isdrifting = false;
 	RCC_Settings RCCSettings{get{return RCC_Settings.Instance;}}
 
@@ -33,9 +33,9 @@ public class ScoreDrift : MonoBehaviour {
 		// controller once any car starts. The car is forced to RWD.
 		RCCSettings.behaviorType = RCC_Settings.BehaviorType.Drift;
 		RCCSettings.controllerType = RCC_Settings.ControllerType.Mobile;
-		RCCCar= RCC_CarControllerV3.WheelType.RWD;
+		wheelType= RCC_CarControllerV3.WheelType.RWD;
 		Mult.enabled= true;
-		vehicle.GetComponent<RCC_CarControllerV3> ()._wheelTypeChoise = RCCCar;
+		vehicle.GetComponent<RCC_CarControllerV3> ()._wheelTypeChoise = wheelType;
 	}
 
 	void Update () {
