@@ -120,7 +120,7 @@ public class PlayManager : MonoBehaviour {
 	}
 		
 
-	void SpawnOjects(int id){
+	void SpawnObjects(int id){
 	}
 
 
