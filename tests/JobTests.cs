@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, in its order.
+// One test for each thing the game does, from the first launch to the in-race control panel.
 public class JobTests : Game {
 	[Fact]
 	public void FirstLaunchShowsWelcomeOnceThenOffersTestDrive () {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on, grouped by the script that holds them.
+// The rules the game rests on, grouped by the script that holds them.
 public class RuleTests : Game {
 	[Fact]
 	public void ScoreDriftMultiplierBandsAndBanking () {
